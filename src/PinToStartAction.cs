@@ -171,18 +171,20 @@ namespace WPUtils
                     // at "/Shared/ShellContent/a.png".
                     string shellContent = ShellContentFolder + file;
 
-                    IsolatedStorageFile appStorage = IsolatedStorageFile.GetUserStoreForApplication();
-                    // A file already present under the same name is reused as is, so a changed
-                    // image saved under an old name keeps the old tile picture.
-                    if (!appStorage.FileExists(shellContent))
+                    using (IsolatedStorageFile appStorage = IsolatedStorageFile.GetUserStoreForApplication())
                     {
-                        // A missing source file throws here; the exception leaves Invoke before
-                        // ShellTile.Create, so no tile is pinned.
-                        using (var source = appStorage.OpenFile(imagePath, System.IO.FileMode.Open))
+                        // A file already present under the same name is reused as is, so a changed
+                        // image saved under an old name keeps the old tile picture.
+                        if (!appStorage.FileExists(shellContent))
                         {
-                            using (var destination = appStorage.CreateFile(shellContent))
+                            // A missing source file throws here; the exception leaves Invoke before
+                            // ShellTile.Create, so no tile is pinned.
+                            using (var source = appStorage.OpenFile(imagePath, System.IO.FileMode.Open))
                             {
-                                source.CopyTo(destination);
+                                using (var destination = appStorage.CreateFile(shellContent))
+                                {
+                                    source.CopyTo(destination);
+                                }
                             }
                         }
                     }
