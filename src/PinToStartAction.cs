@@ -148,7 +148,7 @@ namespace WPUtils
             // Exact string match against the tile's URI text, so "/Page.xaml" and "Page.xaml"
             // count as different tiles.
             return
-                ShellTile.ActiveTiles.Any(t => ((Uri)t.NavigationUri).ToString() == this.NavigationUri);
+                ShellTile.ActiveTiles.Any(t => t.NavigationUri.ToString() == this.NavigationUri);
         }
 
         private Uri PrepareImage(string image)
