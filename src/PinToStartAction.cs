@@ -116,7 +116,7 @@ namespace WPUtils
             set { this.SetValue(NavigationUriProperty, value); }
         }
 
-        protected override void Invoke(object o)
+        protected override void Invoke(object parameter)
         {
             // A second trigger for an already pinned page does nothing.
             if (this.TileExists())
